@@ -1,0 +1,69 @@
+using UnityEngine;
+using System.Collections;
+
+public class respawner : MonoBehaviour 
+{
+	public Transform target;
+	public Transform replace;
+	
+	private Vector3 posBuffer;
+	private Quaternion rotBuffer;
+	public bool spawning;
+	public float timer;
+	// Use this for initialization
+	void Start ()
+	{
+		// Pose is cached before the pickup can be destroyed, and respawns reuse it.
+		posBuffer = (target.position);
+		rotBuffer = (target.rotation);
+	}
+	
+	// Update is called once per frame
+	void Update ()
+	{
+		// Destroyed Unity objects compare equal to null, so collecting the pickup starts the
+		// countdown.
+		if (target == null)
+		{
+			timer += Time.deltaTime;
+			
+			if (timer >= 4)
+			{	
+				StartCoroutine(Spawn());
+			}
+		}
+	}
+	public IEnumerator Spawn()
+	{
+		
+		bool r = true;
+		Vector3 spawnPoint = (replace.position);
+		Collider[] hitColliders = Physics.OverlapSphere(spawnPoint, 1);
+		// Reset before any yield, so only one Spawn starts per 4 seconds.
+		timer = 0;
+		spawning = true;
+		// With no colliders within radius 1, nothing spawns and the countdown restarts.
+		foreach(Collider r2 in hitColliders)
+		{
+			if (r2.name == "Floor")
+				{
+					Debug.Log("Spawn Occupied");
+					spawning = false;
+				}
+			else if (r2.tag == "Player")
+			{
+					Debug.Log("Spawn Occupied");
+					spawning = false;
+			}
+			else
+			{
+				Vector3 pos = this.posBuffer;
+				if (spawning == r)
+					target = (Instantiate(replace, pos, rotBuffer) as Transform);
+				Debug.Log("Checked and spawning");
+				yield return new WaitForSeconds(1);
+				Debug.Log("Pickup spawned restarting");
+			}
+		}
+	}
+}
