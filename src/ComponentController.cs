@@ -52,6 +52,21 @@ public class ComponentController : MonoBehaviour
                         playerCharacterClone = (Transform)Instantiate(playerCharacter);
 	}
 	
+	public virtual void  Update ()
+	{
+		if (Input.GetMouseButtonDown(0) && notHitGUI(Input.mousePosition))
+		{
+			if (s == 1)
+				Explosion(Input.mousePosition);
+			if (s == 2)
+				throwFlame(Input.mousePosition);
+			if (s == 3)
+				throwShuriken(Input.mousePosition);
+		}
+		if (s == 3)
+			StartCoroutine(EatFood());
+	}
+	
 	// Explosion Function
 	public virtual void  Explosion ( Vector2 touchPos  )
 	{
@@ -69,8 +84,8 @@ public class ComponentController : MonoBehaviour
 	{
 		RaycastHit hit = default(RaycastHit);
 		Ray ray = Camera.main.ScreenPointToRay(touchPos);
-		// sheepExists is set here and never cleared in this class, so once set no further sheep or
-		// shuriken is thrown from this method.
+		// sheepExists is set here and cleared when the thrown sheep goes (ShurikenThrow.OnDisable), so
+		// only one sheep is out at a time.
 		if (Physics.Raycast(ray, out hit, 100) && !sheepExists)
 		{
 			GameObject.Find("InsultHandler").SendMessage("playSound", "sheep");

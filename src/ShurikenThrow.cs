@@ -37,4 +37,9 @@ public class ShurikenThrow : MonoBehaviour{
 		// Any collision stops the motion for good.
 		collided = true;
 	}
+	
+	// The thrown sheep is gone, so the next one may be thrown.
+	public virtual void OnDisable() {
+		ComponentController.sheepExists = false;
+	}
 }

@@ -167,4 +167,8 @@ public partial class TextControl : MonoBehaviour{
 			}
 		}
 	}
+	
+	public virtual void  showHideText ( GameObject textButton ,   bool show  ){
+		textButton.SetActive(show);
+	}
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using UnityEngine;
 
 [System.Serializable]
@@ -32,5 +33,13 @@ public partial class ThunderController : MonoBehaviour
             timeBetweenStrikes = UnityEngine.Random.Range(3, 10);
             StartCoroutine(showLightning());
         }
+    }
+
+    // The lightning flash: the light is on for a moment with each strike.
+    IEnumerator showLightning()
+    {
+        light.enabled = true;
+        yield return new WaitForSeconds(0.2f);
+        light.enabled = false;
     }
 }

@@ -21,6 +21,7 @@ public class ZombieAnimation : MonoBehaviour
     {
         animations = (Animation)GetComponent(typeof(Animation));
         animations.CrossFade("Allosaurus_Idle");
+        isIdle = true;
         // Needs a scene object named InsultHandler; otherwise Find returns null and this call
         // throws.
         GameObject.Find("InsultHandler").SendMessage("playSound", "nervous");

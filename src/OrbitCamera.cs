@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class Camera : MonoBehaviour {
+public class OrbitCamera : MonoBehaviour {
   public Transform selectTargetObject;
   public Animation selectAnimatedObject;
  void Update () {
