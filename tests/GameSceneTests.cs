@@ -131,6 +131,7 @@ public class GameSceneTests
 		Play.TextButton("RemoveAds", new Vector3(0, 1, 4), "Remove ads").isRemoveAds = true;
 		Host.Frame();
 		Assert.Contains("purchase 1 not made", Play.Output(() => Play.Click(GameObject.Find("RemoveAds"))));
+		Assert.Equal("Hide", showHide.GetComponent<TextMesh>().text);
 		Play.TextButton("Menu", new Vector3(0, -0.5f, 4), "Menu").isMainMenuButton = true;
 		Host.Frame();
 		Play.Click(GameObject.Find("Menu"));

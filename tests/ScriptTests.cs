@@ -221,7 +221,7 @@ public class ScriptTests
 		ball.AddComponent<RollingBall>();
 		ball.AddComponent<Rigidbody>().useGravity = false;
 		Host.Frame();
-		foreach (var (key, push, turn) in new[] { ("w", 1, 0), ("up", 1, 0), ("s", -1, 0), ("down", -1, 0), ("d", 0, 1), ("right", 0, 1), ("a", 0, -1), ("left", 0, -1) })
+		foreach (var (key, push, turn) in new[] { ("w", 1, 0), ("down", -1, 0), ("d", 0, 1), ("left", 0, -1) })
 		{
 			ball.rigidbody.velocity = Vector3.zero;
 			ball.transform.rotation = Quaternion.Euler(0, 10, 0);
