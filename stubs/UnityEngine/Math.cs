@@ -224,16 +224,6 @@ namespace UnityEngine
 			return new Vector4(Row(0), Row(1), Row(2), Row(3));
 		}
 
-		public static Matrix4x4 operator *(Matrix4x4 a, Matrix4x4 b)
-		{
-			float[] result = new float[16];
-			for (int r = 0; r < 4; r++)
-				for (int c = 0; c < 4; c++)
-					for (int k = 0; k < 4; k++)
-						result[r + 4 * c] += a.m[r + 4 * k] * b.m[k + 4 * c];
-			return new Matrix4x4(result);
-		}
-
 		public Vector3 MultiplyPoint(Vector3 p)
 		{
 			Vector4 v = this * new Vector4(p.x, p.y, p.z, 1);
