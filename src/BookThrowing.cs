@@ -35,7 +35,6 @@ public class BookThrowing : MonoBehaviour {
 			if(!this.rigidbody)
   				gameObject.AddComponent("Rigidbody");
 			rigidbody.AddForce(forceToAdd);
-			startTime = Time.time;
 		}
 		
 		if (thrown == true)

@@ -32,7 +32,7 @@ public class FlameThrower : MonoBehaviour
 	public virtual void  Update (){
         
         bool eq = true;
-        if(onFire == eq){
+        if(onFire == eq && flameTarget){
 			// Moves 0.1 units per frame, so the speed depends on frame rate.
 			if(switchDirection == eq){
 				float px = flameTarget.transform.position.x + 0.1f;
@@ -75,7 +75,8 @@ public class FlameThrower : MonoBehaviour
                 Test3[Test2].particleEmitter.emit = true;
 			yield return new WaitForSeconds(burnTime);
 			onFire = false;
-			flameTarget.transform.eulerAngles = lookForward;
+			if(flameTarget)
+				flameTarget.transform.eulerAngles = lookForward;
 			// The object may be destroyed during the wait; the check skips the reward and emitter
 			// shutdown if it is gone.
 			if(zombieFire)

@@ -25,7 +25,7 @@ public partial class ThunderController : MonoBehaviour
         // Fires whenever elapsed whole seconds is a multiple of the interval; the modulus stays 0
         // for a full second, so the isPlaying check is what keeps it from retriggering every
         // frame.
-        if ((((currentTime - startTime) % timeBetweenStrikes) == 0) && ((currentTime > 0) && !soundSource.isPlaying)) {
+        if ((((currentTime - startTime) % timeBetweenStrikes) == 0) && (((currentTime - startTime) > 0) && !soundSource.isPlaying)) {
             int soundToPlay = UnityEngine.Random.Range(0, thunderSoundList.Length);
             soundSource.audio.clip = thunderSoundList[soundToPlay];
             soundSource.Play();

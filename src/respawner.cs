@@ -42,28 +42,26 @@ public class respawner : MonoBehaviour
 		// Reset before any yield, so only one Spawn starts per 4 seconds.
 		timer = 0;
 		spawning = true;
-		// With no colliders within radius 1, nothing spawns and the countdown restarts.
+		// Only the player occupies the spawn point; the floor under it and other colliders do not.
 		foreach(Collider r2 in hitColliders)
 		{
 			if (r2.name == "Floor")
 				{
-					Debug.Log("Spawn Occupied");
-					spawning = false;
+					continue;
 				}
 			else if (r2.tag == "Player")
 			{
 					Debug.Log("Spawn Occupied");
 					spawning = false;
 			}
-			else
-			{
-				Vector3 pos = this.posBuffer;
-				if (spawning == r)
-					target = (Instantiate(replace, pos, rotBuffer) as Transform);
-				Debug.Log("Checked and spawning");
-				yield return new WaitForSeconds(1);
-				Debug.Log("Pickup spawned restarting");
-			}
+		}
+		if (spawning == r)
+		{
+			Vector3 pos = this.posBuffer;
+			target = (Instantiate(replace, pos, rotBuffer) as Transform);
+			Debug.Log("Checked and spawning");
+			yield return new WaitForSeconds(1);
+			Debug.Log("Pickup spawned restarting");
 		}
 	}
 }

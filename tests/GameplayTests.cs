@@ -88,6 +88,17 @@ public class GameplayTests
 		Assert.False(FlameThrower.onFire || fire.Any(e => e.emit));
 		Assert.Equal(100, Play.Rewards.fireExperience);
 		Assert.Equal(180, zombie.transform.eulerAngles.y, 2);
+
+		p = Play.ScreenPoint(zombie);
+		Host.Mouse(p.x, p.y);
+		Host.Button(true);
+		Host.Run(0.5f);
+		Host.Button(false);
+		Assert.True(FlameThrower.onFire);
+		Play.Press("settingsButton");
+		Play.Press("resetButton");
+		Assert.DoesNotContain("Exception", Play.Output(() => Host.Run(3)));
+		Assert.False(FlameThrower.onFire);
 	}
 
 	[Fact]

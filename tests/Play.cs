@@ -43,14 +43,15 @@ static class Play
 		Host.Click(p.x, p.y);
 	}
 
-	/// <summary>What the action prints, sound lines among it.</summary>
+	/// <summary>What the action prints, sound lines and script errors among it.</summary>
 	public static string Output(Action action)
 	{
-		TextWriter console = Console.Out;
+		TextWriter console = Console.Out, errors = Console.Error;
 		var text = new StringWriter();
 		Console.SetOut(text);
+		Console.SetError(text);
 		try { action(); }
-		finally { Console.SetOut(console); }
+		finally { Console.SetOut(console); Console.SetError(errors); }
 		return text.ToString();
 	}
 

@@ -24,6 +24,7 @@ public class ScriptTests
 	public void ThunderPlaysAtItsIntervalsWithLightning()
 	{
 		Host.Reset();
+		Host.Run(2.5f);
 		GameObject g = Make("Thunder", Vector3.zero);
 		var source = g.AddComponent<AudioSource>();
 		source.playOnAwake = false;
@@ -39,7 +40,7 @@ public class ScriptTests
 			flashed |= light.enabled && Time.time - strikes.Last() < 0.25f;
 			Assert.False(light.enabled && Time.time - strikes.Last() > 0.25f);
 		}
-		Assert.InRange(strikes[0], 7, 15);
+		Assert.InRange(strikes[0] - 2.5f, 6, 15);
 		Assert.True(strikes.Count >= 3);
 		for (int i = 1; i < strikes.Count; i++)
 			Assert.True(strikes[i] - strikes[i - 1] >= 2.5f - 0.01f);
@@ -96,6 +97,11 @@ public class ScriptTests
 			Host.Frame();
 		Assert.False(book.rigidbody.isKinematic);
 		Assert.True(book.transform.position.magnitude < 0.6f && heldAt.magnitude > 0.9f);
+		float z = book.rigidbody.velocity.z;
+		Host.Run(0.4f);
+		Assert.Equal(z, book.rigidbody.velocity.z);
+		Host.Run(0.4f);
+		Assert.True(book.rigidbody.velocity.z > z);
 	}
 
 	[Fact]
@@ -108,17 +114,27 @@ public class ScriptTests
 		var spawner = Make("Respawner", Vector3.zero).AddComponent<respawner>();
 		spawner.target = pickup.transform;
 		spawner.replace = prefab.transform;
-		GameObject floor = Make("Floor", new Vector3(5, 0, 0));
-		floor.AddComponent<Collider>();
+		Make("Floor", new Vector3(5, -0.5f, 0)).AddComponent<Collider>();
+		Make("Rock", new Vector3(5, 0, 0.5f)).AddComponent<Collider>();
+		Make("Rock", new Vector3(5, 0, -0.5f)).AddComponent<Collider>();
+		GameObject zombie = Make("Zombie", new Vector3(5, 0, 0));
+		zombie.tag = "Player";
+		zombie.AddComponent<Collider>();
 		Host.Frame();
 		Object.Destroy(pickup);
 		string output = Play.Output(() => Host.Run(4.2f));
 		Assert.Contains("Spawn Occupied", output);
 		Assert.True(spawner.target == null);
-		floor.name = "Marker";
+		Object.Destroy(zombie);
 		Host.Run(4);
 		Assert.Equal("(1.00, 0.00, 0.00)", spawner.target.position.ToString());
 		Assert.Equal(30, spawner.target.eulerAngles.y, 2);
+		Assert.Single(GameObject.FindGameObjectsWithTag("Untagged"), g => g.name == "PickupPrefab(Clone)");
+
+		foreach (Collider c in Object.FindObjectsOfType(typeof(Collider)))
+			Object.Destroy(c.gameObject);
+		Host.Run(4.2f);
+		Assert.True(spawner.target != null);
 	}
 
 	[Fact]

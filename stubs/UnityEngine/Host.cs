@@ -208,7 +208,7 @@ namespace UnityEngine
 					Remove(c);
 				g.destroyed = true;
 				objects.Remove(g);
-				g.transform.parent?.children.Remove(g.transform);
+				g.own.parent?.children.Remove(g.own);
 			}
 			else if (o is Component c && !(c is Transform))
 			{

@@ -54,6 +54,11 @@ namespace UnityEngine
 		}
 	}
 
+	public class MissingReferenceException : Exception
+	{
+		public MissingReferenceException(string message) : base(message) { }
+	}
+
 	public sealed class GameObject : Object
 	{
 		internal List<Component> components = new List<Component>();
@@ -61,14 +66,16 @@ namespace UnityEngine
 		public string tag = "Untagged";
 		public int layer;
 		public bool activeSelf { get; private set; } = true;
-		public Transform transform { get; }
+		internal Transform own;
+		// As in Unity, a destroyed object's transform can no longer be reached.
+		public Transform transform => destroyed ? throw new MissingReferenceException("The GameObject " + name + " has been destroyed") : own;
 
 		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
 		{
 			this.name = name;
-			transform = new Transform { gameObject = this };
-			components.Add(transform);
+			own = new Transform { gameObject = this };
+			components.Add(own);
 			Host.objects.Add(this);
 		}
 
