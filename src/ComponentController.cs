@@ -10,7 +10,7 @@ public class ComponentController : MonoBehaviour
 	public Transform playerCharacter;
 	public Transform electrosaur;
 
-	public static int s;
+	public static int mode;
 	public static Transform playerCharacterClone;
 	private Transform electrosaurClone;
 
@@ -56,14 +56,14 @@ public class ComponentController : MonoBehaviour
 	{
 		if (Input.GetMouseButtonDown(0) && notHitGUI(Input.mousePosition))
 		{
-			if (s == 1)
+			if (mode == 1)
 				Explosion(Input.mousePosition);
-			if (s == 2)
+			if (mode == 2)
 				throwFlame(Input.mousePosition);
-			if (s == 3)
+			if (mode == 3)
 				throwShuriken(Input.mousePosition);
 		}
-		if (s == 3)
+		if (mode == 3)
 			StartCoroutine(EatFood());
 	}
 	

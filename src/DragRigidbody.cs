@@ -15,7 +15,7 @@ public class DragRigidbody : MonoBehaviour
 	
 	public virtual void  Update ()
 	{
-		if (ComponentController.s == 0 && Input.GetMouseButtonDown(0))
+		if (ComponentController.mode == 0 && Input.GetMouseButtonDown(0))
 		{
 			RaycastHit hit = default(RaycastHit);
 			if (Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out hit, 100) && hit.rigidbody && !hit.rigidbody.isKinematic)

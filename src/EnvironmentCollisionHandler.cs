@@ -57,9 +57,9 @@ public class EnvironmentCollisionHandler : MonoBehaviour
 	// Update is called once per frame
 	public virtual void  Update (){	
 		
-		// When s is 3 the position is left unclamped; otherwise z stays in 1.0..1.5 and x in
+		// When mode is 3 the position is left unclamped; otherwise z stays in 1.0..1.5 and x in
 		// -6.5..6.5.
-		if(ComponentController.s != 3)
+		if(ComponentController.mode != 3)
 		{
 			
 			var p = Mathf.Clamp(transform.position.z, 1.0f, 1.5f);

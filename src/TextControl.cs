@@ -129,15 +129,15 @@ public partial class TextControl : MonoBehaviour{
 					{
 						// This button cycles 0→1→2→0 to match the three rows of switchText. Any
 						// other value, such as 3 set by TextControliGUI, goes to 0.
-						if(ComponentController.s == 0)
-							ComponentController.s = 1;
-						else if(ComponentController.s == 1)
-							ComponentController.s = 2;
+						if(ComponentController.mode == 0)
+							ComponentController.mode = 1;
+						else if(ComponentController.mode == 1)
+							ComponentController.mode = 2;
 						else
-							ComponentController.s = 0;
+							ComponentController.mode = 0;
 							
-						((TextMesh)gameObject.GetComponent(typeof(TextMesh))).text = switchText[ComponentController.s,0];
-						((TextMesh)GameObject.FindWithTag("bottomWeaponText").GetComponent(typeof(TextMesh))).text = switchText[ComponentController.s,1];
+						((TextMesh)gameObject.GetComponent(typeof(TextMesh))).text = switchText[ComponentController.mode,0];
+						((TextMesh)GameObject.FindWithTag("bottomWeaponText").GetComponent(typeof(TextMesh))).text = switchText[ComponentController.mode,1];
 					}
 					
 					// The button's own text serves as its state. Any text other than "Hide" or

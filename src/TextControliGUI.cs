@@ -44,24 +44,24 @@ public class TextControliGUI : MonoBehaviour{
 	/// </summary>
 	public virtual void Mode (iGUIElement call)
 	{
-		if(ComponentController.s == 0)
+		if(ComponentController.mode == 0)
 		{
-			ComponentController.s = 1;
+			ComponentController.mode = 1;
 			modeButton.image = explodeButton;
 		}
-		else if(ComponentController.s == 1)
+		else if(ComponentController.mode == 1)
 		{
-			ComponentController.s = 2;
+			ComponentController.mode = 2;
 			modeButton.image = flameButton;
 		}
-		else if(ComponentController.s == 2)
+		else if(ComponentController.mode == 2)
 		{
-			ComponentController.s = 3;
+			ComponentController.mode = 3;
 			modeButton.image = feedButton;
 		}
 		else
 		{	
-			ComponentController.s = 0;
+			ComponentController.mode = 0;
 			modeButton.image = tossButton;
 		}
 	}

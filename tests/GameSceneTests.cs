@@ -32,10 +32,10 @@ public class GameSceneTests
 	{
 		Play.Level("Game_Scene");
 		var mode = Play.Find<iGUIImage>("modeButton");
-		foreach (var (s, image) in new[] { (1, "explodeButton"), (2, "flameButton"), (3, "feedButton"), (0, "tossButton") })
+		foreach (var (expected, image) in new[] { (1, "explodeButton"), (2, "flameButton"), (3, "feedButton"), (0, "tossButton") })
 		{
 			Play.Press("modeButton");
-			Assert.Equal(s, ComponentController.s);
+			Assert.Equal(expected, ComponentController.mode);
 			Assert.Equal(image, mode.image.name);
 		}
 
@@ -43,11 +43,11 @@ public class GameSceneTests
 		weapon.isWeaponButton = true;
 		var bottom = new GameObject("BottomText") { tag = "bottomWeaponText" }.AddComponent<TextMesh>();
 		Host.Frame();
-		ComponentController.s = 3;
-		foreach (var (s, text, label) in new[] { (0, "Toss", "Mode"), (1, "Cause", "Explosion"), (2, "Flame", "Thrower"), (0, "Toss", "Mode") })
+		ComponentController.mode = 3;
+		foreach (var (expected, text, label) in new[] { (0, "Toss", "Mode"), (1, "Cause", "Explosion"), (2, "Flame", "Thrower"), (0, "Toss", "Mode") })
 		{
 			Play.Click(weapon.gameObject);
-			Assert.Equal(s, ComponentController.s);
+			Assert.Equal(expected, ComponentController.mode);
 			Assert.Equal(text, weapon.GetComponent<TextMesh>().text);
 			Assert.Equal(label, bottom.text);
 		}
@@ -64,7 +64,7 @@ public class GameSceneTests
 		Assert.False(hud.mainMenuContainer.enabled || hud.settingsContainer.enabled);
 		Assert.Equal("eyeballClosed", hud.hideButton.image.name);
 		Play.Press("modeButton");
-		Assert.Equal(0, ComponentController.s);
+		Assert.Equal(0, ComponentController.mode);
 		Play.Press("hideButton");
 		Assert.True(hud.mainMenuContainer.enabled);
 		Assert.Equal("eyeballOpen", hud.hideButton.image.name);

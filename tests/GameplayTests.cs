@@ -31,7 +31,7 @@ public class GameplayTests
 	public void ExplosionPushesTheZombieAwayAndShowsOneEffect()
 	{
 		Play.Level("Game_Scene");
-		ComponentController.s = 1;
+		ComponentController.mode = 1;
 		GameObject zombie = Play.Zombie;
 		Host.Mouse(480, 150);
 		Host.Button(true);
@@ -58,7 +58,7 @@ public class GameplayTests
 	public void FlameSetsTheZombieOnFireForItsBurnTime()
 	{
 		Play.Level("Game_Scene");
-		ComponentController.s = 2;
+		ComponentController.mode = 2;
 		GameObject zombie = Play.Zombie, thrower = GameObject.Find("FlameThrower");
 		ParticleEmitter[] fire = GameObject.FindGameObjectWithTag("zombieFlame").GetComponentsInChildren(typeof(ParticleEmitter)).Cast<ParticleEmitter>().ToArray();
 		Host.Mouse(480, 150);
@@ -105,7 +105,7 @@ public class GameplayTests
 	public void FeedWalksToAPumpkinAndThrowsOneSheepAtATime()
 	{
 		Play.Level("Game_Scene");
-		ComponentController.s = 3;
+		ComponentController.mode = 3;
 		Transform zombie = Play.Zombie.transform;
 		Host.Frame();
 		Assert.Equal(10 / 30f, (zombie.position - new Vector3(0, -1.828216f, 1.25f)).magnitude, 3);

@@ -14,7 +14,7 @@ static class Play
 	public static void Level(string name)
 	{
 		Host.Reset();
-		ComponentController.s = 0;
+		ComponentController.mode = 0;
 		ComponentController.sheepExists = FlameThrower.onFire = InsultHandler.impactSoundPlaying = DragRigidbody.isBeingHeld = false;
 		Levels.Register();
 		Load(name);
