@@ -31,23 +31,20 @@ public class FlameThrower : MonoBehaviour
 	
 	public virtual void  Update (){
         
-        bool eq = true;
-        if(onFire == eq && flameTarget){
+        if(onFire && flameTarget){
 			// Moves 0.1 units per frame, so the speed depends on frame rate.
-			if(switchDirection == eq){
-				float px = flameTarget.transform.position.x + 0.1f;
+			if(switchDirection){
 				Vector3 pv = flameTarget.transform.position;
-				pv.x = px;
+				pv.x += 0.1f;
 				flameTarget.transform.position = pv;
 				
                 flameTarget.transform.eulerAngles = lookLeft;
                 print("true");
 			}
 			else{
-				float qr = flameTarget.transform.position.x - 0.1f;
-				Vector3 qs = flameTarget.transform.position;
-				qs.x = qr;
-				flameTarget.transform.position = qs;
+				Vector3 pv = flameTarget.transform.position;
+				pv.x -= 0.1f;
+				flameTarget.transform.position = pv;
 				
 				flameTarget.transform.eulerAngles = lookRight;
 				print("false");				
@@ -69,10 +66,9 @@ public class FlameThrower : MonoBehaviour
 		if(hit.tag == "Player" && !onFire)
 		{	
 			onFire = true;
-			int Test2 = 0;
-			Component[] Test3 = zombieFire.GetComponentsInChildren(typeof(ParticleEmitter));
-			for(; Test2 < Test3.Length; Test2 = Test2 + 1)
-                Test3[Test2].particleEmitter.emit = true;
+			Component[] emitters = zombieFire.GetComponentsInChildren(typeof(ParticleEmitter));
+			for(int i = 0; i < emitters.Length; i++)
+                emitters[i].particleEmitter.emit = true;
 			yield return new WaitForSeconds(burnTime);
 			onFire = false;
 			if(flameTarget)
@@ -83,10 +79,9 @@ public class FlameThrower : MonoBehaviour
 			{
 				print("fire?");
 				RewardInstance.AddFireEXP(100);
-				int Test = 0;
-				Component[] Test1 = zombieFire.GetComponentsInChildren(typeof(ParticleEmitter));
-				for(; Test < Test1.Length; Test = Test + 1)
-                    Test1[Test].particleEmitter.emit = false;
+				emitters = zombieFire.GetComponentsInChildren(typeof(ParticleEmitter));
+				for(int i = 0; i < emitters.Length; i++)
+                    emitters[i].particleEmitter.emit = false;
 			}
 		}
 	}
@@ -107,7 +102,7 @@ public class FlameThrower : MonoBehaviour
 		do{
 			
 			
-			RaycastHit hit = default(RaycastHit);			
+			RaycastHit hit;
 			Ray ray = Camera.main.ScreenPointToRay (Input.mousePosition);
 			
 			if (Physics.Raycast (ray, out hit, 100)){
