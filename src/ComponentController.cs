@@ -70,19 +70,19 @@ public class ComponentController : MonoBehaviour
 	// Explosion Function
 	public virtual void  Explosion ( Vector2 touchPos  )
 	{
-		RaycastHit hit = default(RaycastHit);
+		RaycastHit hit;
 		Ray ray = Camera.main.ScreenPointToRay(touchPos);
 		// Only the hit test uses the ray; the explosion itself is placed from the screen position,
 		// not from hit.point.
 		if (Physics.Raycast(ray, out hit, 100)) {
 			if (!hit.collider.gameObject.GetComponent("TextControl"))
-                                exp.SpawnExplosion(explosion, (Vector3)touchPos);
+                                exp.SpawnExplosion(explosion, touchPos);
 		}
 	}
 	
 	public virtual void  throwShuriken ( Vector2 touchPos  )
 	{
-		RaycastHit hit = default(RaycastHit);
+		RaycastHit hit;
 		Ray ray = Camera.main.ScreenPointToRay(touchPos);
 		// sheepExists is set here and cleared when the thrown sheep goes (ShurikenThrow.OnDisable), so
 		// only one sheep is out at a time.
@@ -98,7 +98,7 @@ public class ComponentController : MonoBehaviour
 			{
 				// Each shuriken instance is destroyed 4 seconds after spawning, whether or not it
 				// reached its target.
-				Destroy(((GameObject)Instantiate(shuriken, Camera.main.transform.position, Quaternion.identity)), 4);
+				Destroy(Instantiate(shuriken, Camera.main.transform.position, Quaternion.identity), 4);
 				// Target and direction are static, so a later throw overwrites them for any
 				// shuriken still in flight.
 				ShurikenThrow.targetPoint = hit.point;
@@ -109,16 +109,15 @@ public class ComponentController : MonoBehaviour
 	
 	public virtual IEnumerator  EatFood ()
 	{
-		bool eu = true;
-		print(((object)("eat? "+ ZombieAnimation.eat)));
-		if(ZombieAnimation.eat == eu)
+		print("eat? "+ ZombieAnimation.eat);
+		if(ZombieAnimation.eat)
 			eatingFood = false;
 		else
 			eatingFood = true;
 
 	    // Picks the pumpkin closest to the player by squared distance, which avoids a square root
 	    // and keeps the same order.
-	    gos = GameObject.FindGameObjectsWithTag("pumpkin") as GameObject[]; 
+	    gos = GameObject.FindGameObjectsWithTag("pumpkin"); 
 
 	    GameObject closest = null; 
 
@@ -128,33 +127,31 @@ public class ComponentController : MonoBehaviour
 
 	    Vector3 position = playerCharacterClone.transform.position; 
 
-	    for (int i = 0; ((i < gos.Length)); i = (i + 1)) {
-	        Vector3 diff = (gos[i].transform.position - position); 
+	    for (int i = 0; i < gos.Length; i++) {
+	        Vector3 diff = gos[i].transform.position - position; 
 	        float curDistance = diff.sqrMagnitude; 
-	        if ((curDistance < distance))
+	        if (curDistance < distance)
 	        {
 	           closest = gos[i]; 
 	           distance = curDistance; 
 	        } 
 	    } 
-	    if ((closest != null) ){ 
+	    if (closest != null) { 
 	       // Looks at the point mirrored through the player, so the character faces away from the
 	       // pumpkin.
-	       playerCharacterClone.transform.LookAt((2 * playerCharacterClone.transform.position - closest.transform.position));
+	       playerCharacterClone.transform.LookAt(2 * playerCharacterClone.transform.position - closest.transform.position);
 		   // Moves at most 10 units per second, and only once per call; the coroutine never
 		   // repeats this step.
 		   playerCharacterClone.transform.position = Vector3.MoveTowards(playerCharacterClone.transform.position, closest.transform.position, 10*Time.deltaTime);
 		   // Clamping to the range 0..0 always gives 0, so the rotation's x component is zeroed,
 		   // not limited.
-		   float ry = Mathf.Clamp(playerCharacterClone.transform.rotation.x, 0, 0);
 		   Quaternion rv = playerCharacterClone.transform.rotation;
-		   rv.x = ry;
+		   rv.x = Mathf.Clamp(rv.x, 0, 0);
 		   playerCharacterClone.transform.rotation = rv;
 		   // A clamp with equal bounds pins y to this floor height, matching the height used when
 		   // the character lands.
-		   float py = Mathf.Clamp(playerCharacterClone.transform.position.y, -1.828216f, -1.828216f);
 		   Vector3 pv = playerCharacterClone.transform.position;
-		   pv.y = py;
+		   pv.y = Mathf.Clamp(pv.y, -1.828216f, -1.828216f);
 		   playerCharacterClone.transform.position = pv;
 		   // The pumpkin is removed 3 seconds after the step, whether or not the character reached
 		   // it.
@@ -165,7 +162,7 @@ public class ComponentController : MonoBehaviour
 	
 	public virtual void  throwFlame ( Vector2 touchPos  )
 	{
-		RaycastHit hit = default(RaycastHit);
+		RaycastHit hit;
 		Ray ray = Camera.main.ScreenPointToRay(touchPos);
 		if (Physics.Raycast(ray, out hit, 100) && !hit.collider.gameObject.GetComponent("TextControl"))
 			GameObject.Find("FlameThrower").SendMessage("flameRequestReciever");
