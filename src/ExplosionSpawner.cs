@@ -54,7 +54,7 @@ public class ExplosionSpawner : MonoBehaviour
 			}
 			// The effect instance is removed after 1.5 seconds, which clears the way for the next
 			// one.
-			Destroy((GameObject)(Instantiate(explosion, explosionPos, Quaternion.identity)), 1.5f);
+			Destroy(Instantiate(explosion, explosionPos, Quaternion.identity), 1.5f);
 		}
 	}
 }

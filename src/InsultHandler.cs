@@ -36,26 +36,26 @@ public class InsultHandler : MonoBehaviour
 			soundSource.audio.clip = screamSoundList[chooseSound];
 			// A copy of the source object plays the clip and is removed 1.5 seconds after the clip
 			// ends.
-			Destroy((GameObject)(Instantiate(soundSourceObject)), soundSource.audio.clip.length + 1.5f);
+			Destroy(Instantiate(soundSourceObject), soundSource.audio.clip.length + 1.5f);
 		}
 		if(priority == "impact" && !impactSoundPlaying)
 		{
 			chooseSound = Random.Range(0, impactSoundList.Length );
 			soundSource.audio.clip = impactSoundList[chooseSound];
-			Destroy((GameObject)(Instantiate(soundSourceObject)), soundSource.audio.clip.length + 1.5f);
+			Destroy(Instantiate(soundSourceObject), soundSource.audio.clip.length + 1.5f);
 		}
 		if(priority == "sheep" && !impactSoundPlaying)
 		{	
 			// Sets the clip on the object rather than on soundSource, yet the lifetime uses
 			// soundSource's clip length.
 			soundSourceObject.audio.clip = sheepSound;
-			Destroy((GameObject)(Instantiate(soundSourceObject)), soundSource.audio.clip.length + 1.5f);
+			Destroy(Instantiate(soundSourceObject), soundSource.audio.clip.length + 1.5f);
 		}
 		else if (!GameObject.FindWithTag("soundSource") && priority == "nervous")
 		{
 			chooseSound = Random.Range(0, idleSoundList.Length );
 			soundSource.audio.clip = idleSoundList[chooseSound];
-			Destroy((GameObject)(Instantiate(soundSourceObject)), soundSource.audio.clip.length + 1.5f);		
+			Destroy(Instantiate(soundSourceObject), soundSource.audio.clip.length + 1.5f);		
 		}
 	}
 }
