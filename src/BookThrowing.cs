@@ -39,7 +39,7 @@ public class BookThrowing : MonoBehaviour {
 		
 		if (thrown == true)
 		{
-			transform.position = Vector3.SmoothDamp(transform.position, startingPosition, ref velocity, 0.3f);
+			transform.position = Vector3.SmoothDamp(transform.position, startingPosition, ref velocity, smoothTime);
 		}
 	}
 	

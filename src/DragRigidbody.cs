@@ -17,7 +17,7 @@ public class DragRigidbody : MonoBehaviour
 	{
 		if (ComponentController.mode == 0 && Input.GetMouseButtonDown(0))
 		{
-			RaycastHit hit = default(RaycastHit);
+			RaycastHit hit;
 			if (Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out hit, 100) && hit.rigidbody && !hit.rigidbody.isKinematic)
 			{
 				// The zombie goes limp before it is picked up, as it does for an explosion.

@@ -39,9 +39,8 @@ public class EnvironmentCollisionHandler : MonoBehaviour
 			GameObject.Find("InsultHandler").SendMessage("playSound", "impact");
 			// Moves the clone onto this object, then sets y to the floor height used in EatFood.
 			ComponentController.playerCharacterClone.transform.position = this.transform.position;
-			float py = -1.828216f;
 			Vector3 pv = ComponentController.playerCharacterClone.transform.position;
-			pv.y = py;
+			pv.y = -1.828216f;
 			ComponentController.playerCharacterClone.transform.position = pv;
 			Camera.main.gameObject.SendMessage("switchCharacterMode");
 			ComponentController.playerCharacterClone.SendMessage("StandUp");

@@ -26,7 +26,7 @@ public class InsultHandler : MonoBehaviour
 			return;
 		
 		//Sounds go here
-		int chooseSound= default(int);
+		int chooseSound;
 		if(priority == "scream" && !impactSoundPlaying)
 		{
 			// The flag is set here and not reset in this class, so after the first scream, scream,

@@ -60,15 +60,13 @@ public partial class TextControl : MonoBehaviour{
 		if(isPad()){
 			// On a pad, the camera z and the button y are set to fixed values. Non-pad layouts
 			// keep scene positions.
-			float pos = 6.4f;
 			Vector3 v = Camera.main.transform.position;
-			v.z = pos;
+			v.z = 6.4f;
 			Camera.main.transform.position = v;
 			
 			if(isRespawnButton || isWeaponButton){
-				float pos2 = -1.25f;
 				Vector3 v2 = transform.position;
-				v2.y = pos2;
+				v2.y = -1.25f;
 				transform.position = v2;
 			}
 			

@@ -73,7 +73,6 @@ public class TextControliGUI : MonoBehaviour{
 	
 	public virtual void Hide (iGUIElement call)
 	{
-		bool alwaysTrue  =  true  ;
 		if(!hidden)
 		{
 			mainMenuContainer.enabled = true;
@@ -81,7 +80,7 @@ public class TextControliGUI : MonoBehaviour{
 			hidden = true;
 			hideButton.image = eyeballOpen;
 		}
-		else if(hidden == alwaysTrue  )
+		else if(hidden)
 		{
 			mainMenuContainer.enabled = false;
 			

@@ -14,8 +14,8 @@ public class respawner : MonoBehaviour
 	void Start ()
 	{
 		// Pose is cached before the pickup can be destroyed, and respawns reuse it.
-		posBuffer = (target.position);
-		rotBuffer = (target.rotation);
+		posBuffer = target.position;
+		rotBuffer = target.rotation;
 	}
 	
 	// Update is called once per frame
@@ -36,29 +36,27 @@ public class respawner : MonoBehaviour
 	public IEnumerator Spawn()
 	{
 		
-		bool r = true;
-		Vector3 spawnPoint = (replace.position);
+		Vector3 spawnPoint = replace.position;
 		Collider[] hitColliders = Physics.OverlapSphere(spawnPoint, 1);
 		// Reset before any yield, so only one Spawn starts per 4 seconds.
 		timer = 0;
 		spawning = true;
 		// Only the player occupies the spawn point; the floor under it and other colliders do not.
-		foreach(Collider r2 in hitColliders)
+		foreach(Collider hitCollider in hitColliders)
 		{
-			if (r2.name == "Floor")
+			if (hitCollider.name == "Floor")
 				{
 					continue;
 				}
-			else if (r2.tag == "Player")
+			else if (hitCollider.tag == "Player")
 			{
 					Debug.Log("Spawn Occupied");
 					spawning = false;
 			}
 		}
-		if (spawning == r)
+		if (spawning)
 		{
-			Vector3 pos = this.posBuffer;
-			target = (Instantiate(replace, pos, rotBuffer) as Transform);
+			target = Instantiate(replace, posBuffer, rotBuffer) as Transform;
 			Debug.Log("Checked and spawning");
 			yield return new WaitForSeconds(1);
 			Debug.Log("Pickup spawned restarting");
